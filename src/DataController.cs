@@ -121,7 +121,7 @@ public class DataController :MonoBehaviour
         }
     }
 
-    public static EnemyAttr[] GetEnemyAttrByRandom(StageName stageName, int floor,int num,bool isRemote)
+    public static EnemyAttr[] GetEnemyAttrByRandom(StageName stageName, int floor,int num,bool isRemote = false)
     {
         string[] ids;
         if(isRemote)

@@ -176,6 +176,10 @@ public class GameFacade:MonoBehaviour
     {
         uiManager.ShowShop();
     }
+    public void ShowUpGradePanel()
+    {
+        uiManager.ShowPanel(UIPanelName.UpGradePanel);
+    }
     public void ShowShopPanel()
     {
         uiManager.ShowPanel(UIPanelName.ShopPanel);

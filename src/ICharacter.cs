@@ -141,7 +141,7 @@ public abstract class ICharacter
         {
             IBuff[] arr = new IBuff[buffList.Count];
             buffList.CopyTo(arr);
-            for (int i = 0; i < buffList.Count; i++)
+            for (int i = 0; i < arr.Length; i++)
             {
                 arr[i].UpdateBuff();
             }

@@ -408,7 +408,7 @@ public class KnapsackPanel : BasePanel
         // Used takes one off the stack; once it reaches zero the grid empties and the details are
         // hidden.
         KnapsackGridItem gridItem = curGrid as KnapsackGridItem;
-        GoldController.Instance.UseCoin(curGrid.item.SellPrice);
+        GoldController.Instance.PlusCoin(curGrid.item.SellPrice, false);
         gridItem.Used();
         GameFacade.Instance.PlaySound("卖");
         if (curGrid.Empty)

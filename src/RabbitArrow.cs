@@ -21,7 +21,7 @@ public class RabbitArrow : PlayerSkillItem
     void OverGround(GroundItem item)
     {
         // Choosing a tile that cannot be selected costs nothing and does nothing.
-        if (item.State == StageType.NotSelect)
+        if (item.State == GroundState.Black)
         {
             return;
         }

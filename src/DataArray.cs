@@ -1,0 +1,5 @@
+[System.Serializable]
+public class DataArray<T>
+{
+    public T[] ListInfo;
+}

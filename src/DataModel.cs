@@ -1,0 +1,5 @@
+[System.Serializable]
+public class DataModel<T>
+{
+    public T ID;
+}

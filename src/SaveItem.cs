@@ -1,0 +1,7 @@
+[System.Serializable]
+public struct SaveItem
+{
+    public int ID;
+    public int count;
+    public int Armor;
+}
