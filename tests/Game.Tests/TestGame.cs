@@ -1,0 +1,141 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityHost;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+[CollectionDefinition("Game")]
+public class GameCollection : ICollectionFixture<GameScene>
+{
+}
+
+/// <summary>
+/// The scene as Play builds it, once per test run (DataController keeps its sprites in a static
+/// dictionary), with PlayerPrefs in a folder of the tests' own and a seeded Random.
+/// </summary>
+public class GameScene
+{
+    public GameScene()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        PlayerPrefs.FilePath = Path.Combine(dir, "PlayerPrefs.json");
+        UnityEngine.Random.InitState(1);
+        Scene.Build();
+        SaveController.Instance.SetNotFirstGame();
+    }
+}
+
+/// <summary>
+/// A player's hands and eyes on the scene, plus the few set-up steps that put the board in a known
+/// state.
+/// </summary>
+public static class TestGame
+{
+    public static GameFacade Facade { get { return GameFacade.Instance; } }
+    public static Player Hero { get { return GameFacade.Instance.player; } }
+    public static StageManager Stage { get { return GameFacade.Instance.StageManager; } }
+
+    public static void Click(string name, float seconds = 0.5f)
+    {
+        Engine.Click(name);
+        Engine.Wait(seconds);
+        Assert.Empty(Engine.Errors);
+    }
+
+    public static void Click(GroundItem tile, float seconds = 0.5f)
+    {
+        Click(PathOf(tile), seconds);
+    }
+
+    public static string PathOf(GroundItem tile)
+    {
+        return "Board/" + tile.name;
+    }
+
+    public static string Text(string name)
+    {
+        return Engine.Find(name).GetComponent<Text>().text;
+    }
+
+    public static bool Shown(string name)
+    {
+        return Engine.Find(name) != null;
+    }
+
+    public static T Panel<T>() where T : Component
+    {
+        return Engine.Roots.First(root => root.name == "Canvas").GetComponentInChildren<T>(true);
+    }
+
+    public static GroundItem Tile(int x, int y)
+    {
+        return Stage.GetGroundByOrder(y * 5 + x);
+    }
+
+    public static GroundItem TileWith<T>() where T : IVessel
+    {
+        return Enumerable.Range(0, 30).Select(Stage.GetGroundByOrder)
+            .First(tile => !tile.Emtpy && tile.Vessel.GetComponent<T>() != null && tile.Vessel.gameObject.activeSelf);
+    }
+
+    public static GroundItem EmptyTile(GroundState state)
+    {
+        return Enumerable.Range(0, 30).Select(Stage.GetGroundByOrder).First(tile => tile.Emtpy && tile.State == state);
+    }
+
+    /// <summary>
+    /// Makes a tile clickable, as revealing a neighbour would, then flips it.
+    /// </summary>
+    public static void Flip(GroundItem tile, float seconds = 0.5f)
+    {
+        tile.SetCanClick();
+        Click(tile, seconds);
+    }
+
+    /// <summary>
+    /// Puts a new enemy of that ID on an open, empty tile, as a breeding slime or a fight event does.
+    /// </summary>
+    public static IEnemy PutEnemy(int id)
+    {
+        GroundItem tile = Enumerable.Range(0, 30).Select(Stage.GetGroundByOrder).First(t => t.Emtpy && t.State != GroundState.Open);
+        Flip(tile);
+        tile.CreateEnemy(id);
+        return tile.Vessel.GetComponent<EnemyGrid>().enemy;
+    }
+
+    /// <summary>
+    /// Leaves any run through the system panel, then starts a new one with that hero on the Normal
+    /// difficulty from the hero select screen.
+    /// </summary>
+    public static void NewRun(int heroIndex = 0, int seed = 1)
+    {
+        if (Hero != null)
+        {
+            Panel<SystemPanel>().OnClickQuit();
+        }
+        SaveController.Instance.Clear();
+        Panel<StartPanel>().OnClickOK();
+        GoldController.Instance.Gold = 0;
+        GoldController.Instance.Save();
+        Panel<SelectPanel>().UnlockPlayer(heroIndex);
+        Click("ShowSelectPlayerPanel");
+        while (Panel<SelectPanel>().playerPanel.SelectPlayerID > 1001)
+        {
+            Click("OnClickLeftButton", 0);
+        }
+        for (int i = 0; i < heroIndex; i++)
+        {
+            Click("OnClickRightButton", 0);
+        }
+        Click("OnClickDecideButton");
+        UnityEngine.Random.InitState(seed);
+        Click("ShowSelectDifficulty");
+        Click("OnClickLeft");
+        Click("OnClickDecide", 1.5f);
+    }
+}
