@@ -109,6 +109,40 @@ public static class TestGame
     }
 
     /// <summary>
+    /// Hides a new enemy of that ID under a hidden, empty tile, as a floor's layout does.
+    /// </summary>
+    public static IEnemy HideEnemy(int id, GroundItem tile = null)
+    {
+        if (tile == null)
+        {
+            tile = EmptyTile(GroundState.Black);
+        }
+        EnemyGrid grid = Stage.EnemyController.enemyPool.First(g => !g.gameObject.activeSelf);
+        EnemyAttr attr = DataController.GetEnemyAttrByID(id);
+        IEnemy enemy = ReflectionHelper.GetInstance(attr.Name) as IEnemy;
+        enemy.Init(Stage.EnemyController, grid, attr);
+        tile.SetContext(grid);
+        grid.gameObject.SetActive(true);
+        return enemy;
+    }
+
+    /// <summary>
+    /// Uses a usable item with the knapsack's Use button, putting it in the knapsack first unless
+    /// it is there already.
+    /// </summary>
+    public static void UseItem(int id, bool give = true)
+    {
+        if (give)
+        {
+            Facade.GetItem(DataController.GetItemByID(id));
+        }
+        Click("OnClickKnapsackButton");
+        KnapsackGridItem grid = Panel<KnapsackPanel>().itemArray.First(g => !g.Empty && g.item.ID == id);
+        Click("Items/" + grid.name);
+        Click("OnClickUseButton");
+    }
+
+    /// <summary>
     /// Leaves any run through the system panel, then starts a new one with that hero on the Normal
     /// difficulty from the hero select screen.
     /// </summary>
