@@ -100,9 +100,12 @@ public static class TestGame
     /// <summary>
     /// Puts a new enemy of that ID on an open, empty tile, as a breeding slime or a fight event does.
     /// </summary>
-    public static IEnemy PutEnemy(int id)
+    public static IEnemy PutEnemy(int id, GroundItem tile = null)
     {
-        GroundItem tile = Enumerable.Range(0, 30).Select(Stage.GetGroundByOrder).First(t => t.Emtpy && t.State != GroundState.Open);
+        if (tile == null)
+        {
+            tile = Enumerable.Range(0, 30).Select(Stage.GetGroundByOrder).First(t => t.Emtpy && t.State != GroundState.Open);
+        }
         Flip(tile);
         tile.CreateEnemy(id);
         return tile.Vessel.GetComponent<EnemyGrid>().enemy;
