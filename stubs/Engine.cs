@@ -36,9 +36,6 @@ namespace UnityHost
         /// <summary>Every Debug.LogError text, caught exceptions included.</summary>
         public static List<string> Errors { get; } = new List<string>();
 
-        /// <summary>Addresses passed to Application.OpenURL.</summary>
-        public static List<string> OpenedUrls { get; } = new List<string>();
-
         /// <summary>Clones of the Resources prefab with this name are floating messages.</summary>
         public static string MessagePrefabName;
 
@@ -107,33 +104,6 @@ namespace UnityHost
             int frames = (int)Math.Ceiling(seconds / FrameTime - 1e-3);
             for (int i = 0; i < frames; i++) Frame();
             ReadMessages();
-        }
-
-        /// <summary>Forgets the whole scene and every pending coroutine, Invoke, tween and log
-        /// (PlayerPrefs stay). For tests that build a new scene.</summary>
-        public static void Reset()
-        {
-            foreach (GameObject r in roots.ToArray())
-                foreach (GameObject g in r.Walk(true).ToArray())
-                {
-                    foreach (Component c in g.components) c.destroyed = true;
-                    g.destroyed = true;
-                }
-            roots.Clear();
-            behaviours.Clear();
-            coroutines.Clear();
-            invokes.Clear();
-            tweens.Clear();
-            destroyQueue.Clear();
-            pendingMessages.Clear();
-            Sounds.Clear();
-            Errors.Clear();
-            OpenedUrls.Clear();
-            Messages.Clear();
-            time = 0;
-            frame = 0;
-            Input.pendingDown = Input.pendingUp = Input.down = Input.up = false;
-            Resources.ClearPlaceholders();
         }
 
         internal static void ScheduleDestroy(Object obj)

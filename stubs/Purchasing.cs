@@ -18,7 +18,7 @@ namespace UnityEngine.Purchasing
         public string id { get; }
     }
 
-    public enum PurchaseFailureReason { PurchasingUnavailable, PaymentDeclined, UserCancelled, Unknown }
+    public enum PurchaseFailureReason { PaymentDeclined }
 
     /// <summary>On Awake it listens to the Button on its own object (adding one if there is none,
     /// as Unity's RequireComponent would); a click asks the store, which answers onPurchaseFailed

@@ -9,11 +9,6 @@ using static TestGame;
 [Collection("Game")]
 public class BoardTests
 {
-    static GroundItem[] Tiles
-    {
-        get { return Enumerable.Range(0, 30).Select(Stage.GetGroundByOrder).ToArray(); }
-    }
-
     static GroundItem[] With<T>() where T : IVessel
     {
         return Tiles.Where(t => !t.Emtpy && t.Vessel.GetComponent<T>() != null).ToArray();

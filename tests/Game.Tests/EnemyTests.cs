@@ -8,11 +8,6 @@ using static TestGame;
 [Collection("Game")]
 public class EnemyTests
 {
-    static GroundItem[] Tiles
-    {
-        get { return Enumerable.Range(0, 30).Select(Stage.GetGroundByOrder).ToArray(); }
-    }
-
     [Fact]
     public void ASlimeBreedsTinySlimesOnItsTileAndAnOpenNeighbour()
     {

@@ -145,7 +145,8 @@ public class JobTests
         Assert.Equal(GroundState.Open, tile.State);
         Assert.All(hidden, t => Assert.Equal(GroundState.CanClick, t.State));
 
-        GroundItem enemyTile = TileWith<EnemyGrid>();
+        GroundItem enemyTile = Tiles.First(t => !t.Emtpy && t.Vessel.GetComponent<EnemyGrid>() != null
+            && t.Vessel.GetComponent<EnemyGrid>().enemy.attr.Name != "Slime");
         Flip(enemyTile);
         var near = Stage.GetNearGrid(enemyTile).Where(t => t.State != GroundState.Open).ToList();
         Assert.NotEmpty(near);
@@ -229,7 +230,7 @@ public class JobTests
     {
         NewRun();
         EnvironmentController env = Panel<EnvironmentController>();
-        GroundItem gunTile = Enumerable.Range(0, 30).Select(Stage.GetGroundByOrder).First(t => t.Emtpy && t.State == GroundState.Black && t.coo.Y < 3);
+        GroundItem gunTile = Tiles.First(t => t.Emtpy && t.State == GroundState.Black && t.coo.Y < 3);
         env.traps[2].SetTrap(new GunCar());
         gunTile.SetContext(env.traps[2]);
         Flip(gunTile);

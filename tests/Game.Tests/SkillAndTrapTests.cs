@@ -9,11 +9,6 @@ using static TestGame;
 [Collection("Game")]
 public class SkillAndTrapTests
 {
-    static GroundItem[] Tiles
-    {
-        get { return Enumerable.Range(0, 30).Select(Stage.GetGroundByOrder).ToArray(); }
-    }
-
     static TrapGrid PutTrap(IBaseTrap trap, GroundItem tile)
     {
         TrapGrid grid = Panel<EnvironmentController>().traps[2];

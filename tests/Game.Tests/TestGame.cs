@@ -72,6 +72,11 @@ public static class TestGame
         return Engine.Roots.First(root => root.name == "Canvas").GetComponentInChildren<T>(true);
     }
 
+    public static GroundItem[] Tiles
+    {
+        get { return Enumerable.Range(0, 30).Select(Stage.GetGroundByOrder).ToArray(); }
+    }
+
     public static GroundItem Tile(int x, int y)
     {
         return Stage.GetGroundByOrder(y * 5 + x);
@@ -79,13 +84,12 @@ public static class TestGame
 
     public static GroundItem TileWith<T>() where T : IVessel
     {
-        return Enumerable.Range(0, 30).Select(Stage.GetGroundByOrder)
-            .First(tile => !tile.Emtpy && tile.Vessel.GetComponent<T>() != null && tile.Vessel.gameObject.activeSelf);
+        return Tiles.First(tile => !tile.Emtpy && tile.Vessel.GetComponent<T>() != null && tile.Vessel.gameObject.activeSelf);
     }
 
     public static GroundItem EmptyTile(GroundState state)
     {
-        return Enumerable.Range(0, 30).Select(Stage.GetGroundByOrder).First(tile => tile.Emtpy && tile.State == state);
+        return Tiles.First(tile => tile.Emtpy && tile.State == state);
     }
 
     /// <summary>
@@ -104,7 +108,7 @@ public static class TestGame
     {
         if (tile == null)
         {
-            tile = Enumerable.Range(0, 30).Select(Stage.GetGroundByOrder).First(t => t.Emtpy && t.State != GroundState.Open);
+            tile = Tiles.First(t => t.Emtpy && t.State != GroundState.Open);
         }
         Flip(tile);
         tile.CreateEnemy(id);
