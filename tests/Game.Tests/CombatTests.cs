@@ -9,11 +9,6 @@ using static TestGame;
 [Collection("Game")]
 public class CombatTests
 {
-    static string Loc(string key)
-    {
-        return LocalizationManager.Instance.GetValue(key);
-    }
-
     /// <summary>
     /// A plain enemy with no dodge, standing open on the board.
     /// </summary>

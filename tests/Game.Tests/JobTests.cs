@@ -11,11 +11,6 @@ using static TestGame;
 [Collection("Game")]
 public class JobTests
 {
-    static string Loc(string key)
-    {
-        return LocalizationManager.Instance.GetValue(key);
-    }
-
     static int Gold
     {
         get { return GoldController.Instance.Gold; }

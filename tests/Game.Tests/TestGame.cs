@@ -62,6 +62,11 @@ public static class TestGame
         return Engine.Find(name).GetComponent<Text>().text;
     }
 
+    public static string Loc(string key)
+    {
+        return LocalizationManager.Instance.GetValue(key);
+    }
+
     public static bool Shown(string name)
     {
         return Engine.Find(name) != null;
