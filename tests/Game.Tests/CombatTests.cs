@@ -27,6 +27,28 @@ public class CombatTests
     }
 
     [Fact]
+    public void ARunStartsWithTheRunStartPassives()
+    {
+        PassiveItem[] passives = DataController.PassiveList;
+        foreach (int i in new[] { 0, 1, 2, 3, 5 })
+        {
+            passives[i].Level = 1;
+        }
+        NewRun(0, 10);
+        foreach (int i in new[] { 0, 1, 2, 3, 5 })
+        {
+            passives[i].Level = 0;
+        }
+        PlayerAttr cat = DataController.GetPlayerAttr(1001);
+        Assert.Equal(cat.HPMax + passives[0].EffectValue[1], Hero.HPMAX);
+        Assert.Equal(cat.HPMax + passives[0].EffectValue[1], Hero.HP);
+        Assert.Equal(cat.Attack + passives[1].EffectValue[1], Hero.ATK);
+        Assert.Equal(cat.Armor + passives[2].EffectValue[1], Hero.Armor);
+        Assert.Equal(cat.Crit + passives[3].EffectValue[1], Hero.Crit);
+        Assert.Equal(cat.Meat + passives[5].EffectValue[1], Hero.MeatCount);
+    }
+
+    [Fact]
     public void ArmourTakesAHitFirst_AndWearsTheWornItems()
     {
         NewRun(0, 11);

@@ -283,6 +283,10 @@ public class JobTests
         Assert.False(Shown("TriggerUIPanel/Left"));
         Click("TriggerUIPanel/Exit");
         Assert.False(Shown("TriggerUIPanel"));
+
+        Facade.ShowTriggerUI(DataController.GetTriggerItem(5010));
+        Click("TriggerUIPanel/Right");
+        Assert.True(tile.Vessel.GetComponent<EnemyGrid>().enemy.HP > 0);
     }
 
     [Fact]
@@ -330,6 +334,8 @@ public class JobTests
         Click("OffHand");
         Assert.Equal(atk + 3, Hero.ATK);
         Assert.Equal(3001, knapsack.WeaponFu.item.ID);
+        Click("WeaponFu");
+        Assert.Equal(Loc(knapsack.WeaponFu.item.Des), Text("KnapackBg/Des"));
 
         Click("Items/Item2");
         Click("OnClickDressButton");
@@ -400,8 +406,13 @@ public class JobTests
         GroundItem key = TileWith<DoorKey>();
         Flip(key);
         Click(key, 2);
+        Click("GamePanel/OnClickSkill2");
+        Hero.skills[3].Level = 1;
+        Hero.TakeMagicDamage(5);
         Click(TileWith<Door>());
         Assert.Equal("2", Text("GamePanel/Floor"));
+        Assert.Equal(Hero.HPMAX - 2, Hero.HP);
+        Assert.True(Panel<GamePanel>().skillButton2.interactable);
 
         int hpMax = Hero.HPMAX, atk = Hero.ATK;
         GroundItem npc = TileWith<RescueNPC>();
