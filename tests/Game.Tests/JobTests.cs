@@ -226,9 +226,7 @@ public class JobTests
         NewRun();
         EnvironmentController env = Panel<EnvironmentController>();
         GroundItem gunTile = Tiles.First(t => t.Emtpy && t.State == GroundState.Black && t.coo.Y < 3);
-        env.traps[2].SetTrap(new GunCar());
-        gunTile.SetContext(env.traps[2]);
-        Flip(gunTile);
+        PutTrap(new GunCar(), gunTile);
         Click(gunTile);
         Click("ArrowPanel/Up");
         for (int y = gunTile.coo.Y + 1; y < 6; y++)
@@ -238,9 +236,7 @@ public class JobTests
         Assert.False(env.traps[2].gameObject.activeSelf);
 
         GroundItem glassTile = EmptyTile(GroundState.Black);
-        env.traps[2].SetTrap(new DetectGlass());
-        glassTile.SetContext(env.traps[2]);
-        Flip(glassTile);
+        PutTrap(new DetectGlass(), glassTile);
         Click(glassTile);
         Assert.Throws<InvalidOperationException>(() => Engine.Click("TrapSecletPanel/Use"));
         Click("TrapSecletPanel/GiveUp");
@@ -253,9 +249,7 @@ public class JobTests
         int buffs = Panel<GamePanel>().buffGrid.childCount;
         DataController.PassiveList[4].EffectValue[0] = 100;
         GroundItem spikeTile = EmptyTile(GroundState.Black);
-        env.traps[2].SetTrap(new Spikeweed());
-        spikeTile.SetContext(env.traps[2]);
-        Flip(spikeTile, 1);
+        PutTrap(new Spikeweed(), spikeTile);
         DataController.PassiveList[4].EffectValue[0] = 0;
         Assert.Contains(Loc("Dodge"), Engine.Messages);
         Assert.Equal(buffs, Panel<GamePanel>().buffGrid.childCount);

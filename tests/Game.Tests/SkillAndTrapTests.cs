@@ -9,15 +9,6 @@ using static TestGame;
 [Collection("Game")]
 public class SkillAndTrapTests
 {
-    static TrapGrid PutTrap(IBaseTrap trap, GroundItem tile)
-    {
-        TrapGrid grid = Panel<EnvironmentController>().traps[2];
-        grid.SetTrap(trap);
-        tile.SetContext(grid);
-        Flip(tile);
-        return grid;
-    }
-
     [Fact]
     public void DogEnduresAHitBackOntoTheAttacker_AndSmellsOutAnEnemy()
     {

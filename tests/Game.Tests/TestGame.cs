@@ -139,6 +139,18 @@ public static class TestGame
     }
 
     /// <summary>
+    /// Puts a trap on a hidden tile, as a floor's layout does, and flips the tile.
+    /// </summary>
+    public static TrapGrid PutTrap(IBaseTrap trap, GroundItem tile)
+    {
+        TrapGrid grid = Panel<EnvironmentController>().traps[2];
+        grid.SetTrap(trap);
+        tile.SetContext(grid);
+        Flip(tile);
+        return grid;
+    }
+
+    /// <summary>
     /// Uses a usable item with the knapsack's Use button, putting it in the knapsack first unless
     /// it is there already.
     /// </summary>
