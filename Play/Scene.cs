@@ -63,6 +63,8 @@ public static class Scene
 
         canvas.SetActive(true);
         Engine.Wait(0.1f);
+        // ItemGrid finds its Image in Start, then waits hidden for an elite's reward.
+        canvas.GetComponentInChildren<ItemGrid>().gameObject.SetActive(false);
     }
 
     #region helpers
@@ -115,6 +117,11 @@ public static class Scene
         foreach (var item in ReadMessage.ReadJson<EnemyAttr>("Data/EnemyDataInfo"))
         {
             names.Add(item.Name);
+            // The idle frames that the enemies name, from Bat1 to OrcLeader11.
+            for (int i = 1; i <= 11; i++)
+            {
+                names.Add(item.Name + i);
+            }
         }
         foreach (var item in ReadMessage.ReadJson<KnapsackItem>("Data/KnapsackItemInfo"))
         {

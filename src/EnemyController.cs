@@ -96,11 +96,12 @@ public class EnemyController
                 //获取随机格子
                 int R = UnityEngine.Random.Range(0, items.Count);
                 items[R].SetContext(grid);
+                grid.gameObject.SetActive(true);
+                items[R].SetCanClick();
                 items[R].StrongOpen(false);
                 // Removing the tile keeps it from receiving a second enemy in the loop below. The
                 // caller's list shrinks too.
                 items.Remove(items[R]);
-                grid.gameObject.SetActive(true);
             }
 
             // Attributes are drawn again for the reduced item count.
@@ -189,8 +190,9 @@ public class EnemyController
     }
 
     /// <summary>
-    /// Uses the first inactive pool slot. The enemy enters as visible at once and is not added to
-    /// enemyList. Logs and returns null when the pool is full.
+    /// Uses the first inactive pool slot. The caller puts the grid on its tile, then the enemy
+    /// enters as visible at once; it is not added to enemyList. Logs and returns null when the
+    /// pool is full.
     /// </summary>
     public EnemyGrid CreateEnemy(int ID)
     {
@@ -199,7 +201,6 @@ public class EnemyController
         if (grid != null)
         {
             IEnemy enemy = GetEnemy(attr, grid);
-            OnEnemyEnter(enemy);
             grid.gameObject.SetActive(true);
             return grid;
         }
@@ -225,7 +226,6 @@ public class EnemyController
         if (grid != null)
         {
             IEnemy enemy = GetEnemy(attr, grid);
-            OnEnemyEnter(enemy);
             grid.gameObject.SetActive(true);
             return grid;
         }

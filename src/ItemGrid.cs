@@ -17,10 +17,11 @@ public class ItemGrid : IVessel
     }
 
     /// <summary>
-    /// Hands the item to GameFacade; this grid is not cleared here.
+    /// Hands the item to GameFacade, then hides this grid.
     /// </summary>
     protected override void OnShortClick()
     {
         GameFacade.Instance.GetItem(item);
+        gameObject.SetActive(false);
     }
 }

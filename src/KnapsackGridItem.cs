@@ -15,8 +15,7 @@ public class KnapsackGridItem : IBaseGridUI, IPointerClickHandler
         }
     }
     /// <summary>
-    /// Count rises on every call, even when the slot already holds a different usable item; that
-    /// slot keeps its first item.
+    /// A slot that takes a different item holds one of it. A slot holding a usable item keeps it.
     /// </summary>
     public override void Set(KnapsackItem item)
     {
@@ -33,6 +32,7 @@ public class KnapsackGridItem : IBaseGridUI, IPointerClickHandler
             return;
         }
         this.item = item;
+        Count = 1;
         context.sprite = item.sprite;
         context.gameObject.SetActive(true);
     }

@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Base of the three heroes. The stats live in attr, which also counts the worn equipment's
-/// bonuses; GetSourceAttr takes them off again for the save.
+/// bonuses and the buffs; GetSourceAttr takes them off again for the save.
 /// </summary>
 public abstract class Player : ICharacter
 {
@@ -85,8 +85,12 @@ public abstract class Player : ICharacter
         }
     }
 
+    /// <summary>
+    /// Ends every buff, as the save ends the run, so the copy holds none of their effects.
+    /// </summary>
     public PlayerAttr GetSourceAttr()
     {
+        CleanBuff(true);
         PlayerAttr source = JsonUtility.FromJson<PlayerAttr>(JsonUtility.ToJson(attr));
         foreach (var item in equipList)
         {
@@ -251,7 +255,9 @@ public abstract class Player : ICharacter
 
     public override void RecoveryHP(int num)
     {
+        int hp = attr.HP;
         RecoveryHPNoMessage(num);
+        num = attr.HP - hp;
         if (num > 0)
         {
             ShowMessage("+" + num);

@@ -25,7 +25,8 @@ public class RabbitArrow : PlayerSkillItem
         {
             return;
         }
-        item.StrongOpen(true);
+        if (item.State != GroundState.Open)
+            item.StrongOpen(true);
         GameFacade.Instance.EatMeat();
         GameFacade.Instance.GetAnim(AnimType.DestroyArrow, item.transform.position);
         // Emtpy is checked first, so Vessel is read only on occupied tiles.

@@ -202,7 +202,7 @@ public class SelectPlayerPanel : MonoBehaviour
         int gold = Mathf.RoundToInt((1 - CurPlayerLevelData.Exp) * 200);
         GoldText.text = gold+string.Empty;
 
-        expText.text = levelData.Exp * 100 + "%";
+        expText.text = Mathf.RoundToInt(levelData.Exp * 100) + "%";
         // The fill tweens to the new fraction over 0.15s.
         Level.DOFillAmount(levelData.Exp,0.15f);
         levelText.text = ownedPlayer.ListInfo[Index].Level + string.Empty;
@@ -358,6 +358,7 @@ public class SelectPlayerPanel : MonoBehaviour
         // The level rises only when UseCoin returns true. Otherwise the shop opens.
         if(GoldController.Instance.UseCoin(gold ))
         {
+            GoldController.Instance.Save();
             UpLevel();
         }
         else

@@ -51,6 +51,7 @@ public class SelectPanel : BasePanel
         // The level rises and is saved only when UseCoin returns true. Otherwise the shop opens.
         if(GoldController.Instance.UseCoin(DataController.PassiveList[num].GetExpend))
         {
+            GoldController.Instance.Save();
             GameFacade.Instance.PlaySound("升级");
             DataController.PassiveList[num].Level += 1;
             DataController.SavePassiveLevel();

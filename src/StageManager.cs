@@ -303,6 +303,7 @@ public class StageManager : IBaseManager
         {
             item.LockNearBlock();
         }
+        enemyController.OnEnemyEnter(grid.enemy);
     }
 
     public GroundItem GetTriggerGround()

@@ -39,7 +39,7 @@ public class BoardTests
         Stage.GoNextFloor();
         Assert.Equal(ShopType.Skill, Assert.Single(With<Shop>()).Vessel.GetComponent<Shop>().type);
         Assert.Equal(6, With<EnemyGrid>().Length);
-        Assert.Single(With<EnemyGrid>(), t => t.Vessel.GetComponent<EnemyGrid>().enemy.attr.Remote);
+        Assert.Equal(GroundState.Open, Assert.Single(With<EnemyGrid>(), t => t.Vessel.GetComponent<EnemyGrid>().enemy.attr.Remote).State);
 
         while (Stage.Floor < 5)
         {

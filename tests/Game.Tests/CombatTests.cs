@@ -164,8 +164,11 @@ public class CombatTests
         int hp = Hero.HP;
         Hero.PutBuff(new Poison(Hero));
         Hero.PutBuff(new Aggressive(Hero));
+        int messages = Engine.Messages.Count;
         Facade.GetHeart();
+        Engine.Wait(0.1f);
         Assert.Equal(hp, Hero.HP);
+        Assert.DoesNotContain("+7", Engine.Messages.Skip(messages));
 
         int atk = Hero.ATK;
         Hero.CleanBuff(false);

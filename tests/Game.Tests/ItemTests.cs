@@ -53,6 +53,7 @@ public class ItemTests
         int hp = enemy.HP;
         enemy.Attack(Hero);
         Assert.Equal(hp - enemy.ATK / 2, enemy.HP);
+        Assert.False(PutEnemy(2003).grid.gameObject.activeSelf);
         int armor = Hero.Armor;
         Stage.GoNextFloor();
         Assert.Equal(armor + 7, Hero.Armor);

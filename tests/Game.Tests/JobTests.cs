@@ -71,10 +71,10 @@ public class JobTests
         Assert.Equal(Loc("ZJJN6"), Text("SkillDes/Text"));
         Click("OnClickLookAds");
         Assert.Equal("10%", Text("SelectPlayerPanel/Exp"));
-        Gold = 180;
+        Gold = 200;
         Click("OnClickGoldButton");
         Assert.Equal("2", Text("SelectPlayerPanel/Level"));
-        Assert.Equal(0, Gold);
+        Assert.Equal(20, PlayerPrefs.GetInt("CoinSaveName"));
 
         PlayerPrefs.DeleteKey("ownedRole");
         Panel<SelectPlayerPanel>().Init();
@@ -101,6 +101,7 @@ public class JobTests
         }
         Assert.Equal("MAX", Text("Passive0/Expend"));
         Assert.Equal((1000 - cost).ToString(), Text("SelectPanel/Diamond"));
+        Assert.Equal(1000 - cost, PlayerPrefs.GetInt("CoinSaveName"));
         Assert.Equal(string.Format(Loc("Passive0"), 30), Text("Passive0/Des"));
         Assert.Throws<InvalidOperationException>(() => Engine.Click("Passive0/OnClickUpgrade"));
 
@@ -216,6 +217,7 @@ public class JobTests
             }
         }
         Click(itemTile);
+        Assert.False(itemTile.Vessel.gameObject.activeSelf);
         Assert.False(Panel<KnapsackPanel>().itemArray[0].Empty);
         Assert.Equal(KnapsackItemType.UserItem, Panel<KnapsackPanel>().itemArray[0].item.ItemType);
     }
@@ -337,6 +339,7 @@ public class JobTests
         Assert.Equal(3014, knapsack.WeaponMain.item.ID);
         Assert.Equal(3014, knapsack.WeaponFu.item.ID);
         Assert.Equal(3002, knapsack.itemArray[2].item.ID);
+        Assert.Equal(1, knapsack.itemArray[2].Count);
         Assert.Equal(3001, knapsack.itemArray[0].item.ID);
 
         Click("Items/Item3");

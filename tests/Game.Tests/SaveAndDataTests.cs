@@ -44,6 +44,7 @@ public class SaveAndDataTests
         Facade.GetMeat(3);
         int[] before = Snapshot();
         int[] armors = Hero.equipList.Select(item => item.Armor).ToArray();
+        Hero.PutBuff(new Aggressive(Hero));
 
         Click("OnClickSystemButton");
         Click("OnClickSave");

@@ -36,20 +36,20 @@ public class SkillAndTrapTests
     public void RabbitShootsAPickedTile_AndOpensAShop()
     {
         NewRun(2, 52);
-        GroundItem enemyTile = TileWith<EnemyGrid>();
-        IEnemy enemy = enemyTile.Vessel.GetComponent<EnemyGrid>().enemy;
-        enemyTile.SetCanClick();
+        IEnemy enemy = PutEnemy(2001);
+        GroundItem enemyTile = enemy.grid.groundItem;
         int meat = Hero.MeatCount;
         Click("GamePanel/OnClickSkill1");
         Click("Target_" + enemyTile.coo.X + "_" + enemyTile.coo.Y);
-        Assert.Equal(GroundState.Open, enemyTile.State);
         Assert.True(enemy.HP <= 0);
+        Assert.DoesNotContain(Stage.GetNearGrid(enemyTile), t => t.State == GroundState.EnemyNear);
         Assert.Equal(meat - 1, Hero.MeatCount);
 
         GroundItem empty = EmptyTile(GroundState.Black);
         empty.SetCanClick();
         Click("GamePanel/OnClickSkill1");
         Click("Target_" + empty.coo.X + "_" + empty.coo.Y);
+        Assert.Equal(GroundState.Open, empty.State);
         Assert.Equal(1, GoldController.Instance.Gold);
 
         Click("GamePanel/OnClickSkill2");
