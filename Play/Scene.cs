@@ -100,11 +100,28 @@ public static class Scene
         return button;
     }
 
-    static T Panel<T>(Transform canvas) where T : BasePanel
+    /// <summary>
+    /// A panel that covers the screen has a background: it covers everything drawn before it.
+    /// </summary>
+    static T Panel<T>(Transform canvas, bool covers = true) where T : BasePanel
     {
         GameObject go = Node(typeof(T).Name, canvas, false);
         go.AddComponent<CanvasGroup>();
+        if (covers)
+        {
+            go.AddComponent<Image>();
+        }
         return go.AddComponent<T>();
+    }
+
+    /// <summary>
+    /// Gives a panel inside another its own background.
+    /// </summary>
+    static GameObject Cover(GameObject panel)
+    {
+        panel.AddComponent<CanvasGroup>();
+        panel.AddComponent<Image>();
+        return panel;
     }
 
     static Sprite[] GetSprites()
@@ -291,7 +308,7 @@ public static class Scene
         panel.diamandText = Txt("Diamond", tr);
         Btn("OnClickSkillButton", tr, panel.OnClickSkillButton);
         Btn("OnClickLeardButton", tr, panel.OnClickLeardButton);
-        panel.PassivePanel = Node("PassivePanel", tr, false);
+        panel.PassivePanel = Cover(Node("PassivePanel", tr, false));
         panel.skillDesTexts = new Text[9];
         panel.expendText = new Text[9];
         panel.upButtons = new Button[9];
@@ -305,7 +322,7 @@ public static class Scene
         }
         Btn("OnClickHideSkillPanel", panel.PassivePanel.transform, panel.OnClickHideSkillPanel);
 
-        SelectPlayerPanel player = Node("SelectPlayerPanel", tr, false).AddComponent<SelectPlayerPanel>();
+        SelectPlayerPanel player = Cover(Node("SelectPlayerPanel", tr, false)).AddComponent<SelectPlayerPanel>();
         panel.playerPanel = player;
         Btn("ShowSelectPlayerPanel", tr, player.Show);
         Transform ptr = player.transform;
@@ -344,7 +361,7 @@ public static class Scene
         player.rightButton = Btn("OnClickRightButton", ptr, player.OnClickRightButton).gameObject;
         Btn("OnClickBackButton", ptr, player.OnClickBackButton);
 
-        SelectDifficulty sd = Node("SelectDifficulty", tr, false).AddComponent<SelectDifficulty>();
+        SelectDifficulty sd = Cover(Node("SelectDifficulty", tr, false)).AddComponent<SelectDifficulty>();
         panel.sd = sd;
         sd.panel = panel;
         Btn("ShowSelectDifficulty", tr, sd.Show);
@@ -352,11 +369,15 @@ public static class Scene
         sd.outlineRight = Img("OutlineRight", Btn("OnClickRight", sd.transform, sd.OnClickRight).transform, false).gameObject;
         sd.decideButton = Btn("OnClickDecide", sd.transform, sd.OnClickDecide);
         Btn("OnClickExit", sd.transform, sd.OnClickExit);
+        // The panels inside are drawn over SelectPanel's own buttons.
+        panel.PassivePanel.transform.SetAsLastSibling();
+        player.transform.SetAsLastSibling();
+        sd.transform.SetAsLastSibling();
     }
 
     static void BuildGamePanel(Transform canvas)
     {
-        GamePanel panel = Panel<GamePanel>(canvas);
+        GamePanel panel = Panel<GamePanel>(canvas, false);
         Transform tr = panel.transform;
         Transform bottom = Node("bottom", tr).transform;
         Txt("ATKText", Node("ATK", bottom).transform);
@@ -386,7 +407,7 @@ public static class Scene
         panel.SystemButton = Btn("OnClickSystemButton", tr, panel.OnClickSystemButton).transform;
         panel.ShopButton = Btn("OnClickShopButton", tr, panel.OnClickShopButton).transform;
 
-        SkillPanel skillPanel = Node("SkillPanel", tr, false).AddComponent<SkillPanel>();
+        SkillPanel skillPanel = Cover(Node("SkillPanel", tr, false)).AddComponent<SkillPanel>();
         panel.skillPanel = skillPanel;
         skillPanel.skillItemUIArray = new PlayerSkillItemUI[6];
         for (int i = 0; i < 6; i++)

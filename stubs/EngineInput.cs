@@ -85,10 +85,12 @@ namespace UnityHost
                     if (c is Graphic gr && gr.raycastTarget && gr.enabled) top = gr;
             if (top is null)
                 return PathOf(g) + " has no active Graphic with raycastTarget on or under it";
-            for (Transform t = top.transform; !(t is null); t = t.parent)
-                foreach (Component c in t.gameObject.components)
-                    if (c is CanvasGroup cg && cg.enabled && !cg.blocksRaycasts)
-                        return PathOf(g) + " is under " + PathOf(t.gameObject) + ", whose CanvasGroup blocks clicks";
+            GameObject group = BlockedBy(top.gameObject);
+            if (!(group is null))
+                return PathOf(g) + " is under " + PathOf(group) + ", whose CanvasGroup blocks clicks";
+            GameObject cover = CoveredBy(top.gameObject);
+            if (!(cover is null))
+                return PathOf(g) + " is covered by " + PathOf(cover);
             press = new Press { target = top.gameObject };
             for (Transform t = top.transform; !(t is null); t = t.parent)
                 foreach (Component c in t.gameObject.components)
@@ -102,6 +104,34 @@ namespace UnityHost
                 return "the button " + PathOf(button.gameObject) + " is " + (button.enabled ? "not interactable" : "disabled");
             if (needClick ? press.down == null && press.up == null && press.click == null : press.down == null && press.up == null)
                 return "nothing at or above " + PathOf(press.target) + " takes a " + (needClick ? "click" : "press");
+            return null;
+        }
+
+        /// <summary>The object at or above g whose CanvasGroup blocks clicks, or null.</summary>
+        static GameObject BlockedBy(GameObject g)
+        {
+            for (Transform t = g.transform; !(t is null); t = t.parent)
+                foreach (Component c in t.gameObject.components)
+                    if (c is CanvasGroup cg && cg.enabled && !cg.blocksRaycasts) return t.gameObject;
+            return null;
+        }
+
+        /// <summary>With no geometry here, a panel's background stands for an Image that fills the
+        /// screen: an enabled Image with raycastTarget on, on an object with a CanvasGroup, where no
+        /// CanvasGroup blocks clicks. It covers everything drawn before it. Returns the first
+        /// background drawn after target, or null.</summary>
+        static GameObject CoveredBy(GameObject target)
+        {
+            bool after = false;
+            foreach (GameObject r in roots.ToArray())
+                foreach (GameObject each in r.Walk(false))
+                {
+                    Image image = each.GetComponent<Image>();
+                    if (after && !(each.GetComponent<CanvasGroup>() is null) && !(image is null) && image.enabled
+                        && image.raycastTarget && BlockedBy(each) is null)
+                        return each;
+                    after |= ReferenceEquals(each, target);
+                }
             return null;
         }
 
@@ -158,10 +188,9 @@ namespace UnityHost
             if (slider is null) throw new InvalidOperationException("slide refused: " + PathOf(g) + " has no active Slider");
             if (!slider.interactable || !slider.enabled)
                 throw new InvalidOperationException("slide refused: the slider " + PathOf(slider.gameObject) + " is not interactable");
-            for (Transform t = slider.transform; !(t is null); t = t.parent)
-                foreach (Component c in t.gameObject.components)
-                    if (c is CanvasGroup cg && cg.enabled && !cg.blocksRaycasts)
-                        throw new InvalidOperationException("slide refused: " + PathOf(g) + " is under " + PathOf(t.gameObject) + ", whose CanvasGroup blocks input");
+            GameObject group = BlockedBy(slider.gameObject);
+            if (!(group is null))
+                throw new InvalidOperationException("slide refused: " + PathOf(g) + " is under " + PathOf(group) + ", whose CanvasGroup blocks input");
             Send("Slider.onValueChanged of " + name, () => slider.value = value);
             ReadMessages();
         }
@@ -171,7 +200,7 @@ namespace UnityHost
         /// <summary>The active objects under name (default: every active root), one a line,
         /// indented: name, "its text", &lt;its image's sprite&gt;, slider value, and [click] where a
         /// click on an object with its own pointer handler is accepted ([disabled] or [blocked]
-        /// where it is refused).</summary>
+        /// where it is refused, [blocked] also where a panel covers it).</summary>
         public static string Look(string name = null)
         {
             var sb = new StringBuilder();
@@ -211,7 +240,7 @@ namespace UnityHost
                 string refusal = Aim(g, true, out _);
                 if (refusal == null) sb.Append(" [click]");
                 else if (!(button is null) && (!button.interactable || !button.enabled)) sb.Append(" [disabled]");
-                else if (refusal.Contains("CanvasGroup")) sb.Append(" [blocked]");
+                else if (refusal.Contains("CanvasGroup") || refusal.Contains("covered")) sb.Append(" [blocked]");
             }
             sb.Append('\n');
             foreach (Transform child in g.transform.children.ToArray())

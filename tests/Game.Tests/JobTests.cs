@@ -66,6 +66,8 @@ public class JobTests
         Engine.Wait(1);
         Assert.False(Shown("RotateMask"));
         Assert.True(Shown("SelectPlayerPanel/UnlockByBuy"));
+        Assert.Throws<InvalidOperationException>(() => Engine.Click("ShowSelectDifficulty"));
+        Assert.False(Shown("SelectDifficulty"));
 
         Click("SelectPlayerPanel/OnClickSkill1");
         Assert.Equal(Loc("ZJJN6"), Text("SkillDes/Text"));
@@ -75,6 +77,7 @@ public class JobTests
         Click("OnClickGoldButton");
         Assert.Equal("2", Text("SelectPlayerPanel/Level"));
         Assert.Equal(20, PlayerPrefs.GetInt("CoinSaveName"));
+        Click("OnClickBackButton");
 
         PlayerPrefs.DeleteKey("ownedRole");
         Panel<SelectPlayerPanel>().Init();
@@ -107,6 +110,7 @@ public class JobTests
 
         passive.Level = 0;
         DataController.SavePassiveLevel();
+        Click("OnClickHideSkillPanel");
     }
 
     [Fact]
@@ -394,6 +398,7 @@ public class JobTests
         Assert.Equal("MAX", Text("SkillPanel/OnClickUpgrade/Gold"));
         Assert.Equal(1000 - 100 - 200 - 300, Gold);
         Assert.Throws<InvalidOperationException>(() => Engine.Click("SkillPanel/OnClickUpgrade"));
+        Click("SkillPanel/OnClickExit");
     }
 
     [Fact]
@@ -428,6 +433,7 @@ public class JobTests
             Stage.GoNextFloor();
         }
         Assert.True(SaveHalper.LoadObj<DataArray<PlayerLevelData>>("ownedRole").ListInfo[1].Unlock);
+        Click("ShowDesPanel/OnCLickExit");
         EnemyGrid boss = Panel<EnvironmentController>().boss;
         Flip(boss.groundItem);
         boss.enemy.TakeMagicDamage(999);

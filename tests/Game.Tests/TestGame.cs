@@ -15,7 +15,8 @@ public class GameCollection : ICollectionFixture<GameScene>
 
 /// <summary>
 /// The scene as Play builds it, once per test run (DataController keeps its sprites in a static
-/// dictionary), with PlayerPrefs in a folder of the tests' own and a seeded Random.
+/// dictionary), with PlayerPrefs in a folder of the tests' own and a seeded Random. The profile has
+/// met every enemy and trap but the StrongerGhost, so no description covers the board unasked.
 /// </summary>
 public class GameScene
 {
@@ -27,6 +28,11 @@ public class GameScene
         UnityEngine.Random.InitState(1);
         Scene.Build();
         SaveController.Instance.SetNotFirstGame();
+        foreach (string name in ReadMessage.ReadJson<EnemyAttr>("Data/EnemyDataInfo").Select(e => e.Name)
+            .Concat(typeof(IBaseTrap).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(IBaseTrap))).Select(t => t.Name)))
+        {
+            SaveHalper.Save(name, name != "StrongerGhost");
+        }
     }
 }
 
