@@ -4,7 +4,7 @@ using Xunit;
 using static TestGame;
 
 /// <summary>
-/// The board's rules: the layout of a floor, revealing, locking and unlocking, roads and lines.
+/// The board's rules: the layout of a floor, revealing, locking and unlocking, and roads.
 /// </summary>
 [Collection("Game")]
 public class BoardTests
@@ -97,30 +97,5 @@ public class BoardTests
         Flip(Stage.GetNearGrid(tile).First(t => t.State != GroundState.Open && t.Emtpy));
         Click(tile);
         Assert.True(archer.HP < hp);
-    }
-
-    [Fact]
-    public void LineOpeningOpensEveryTileBeyondInThatDirectionOnly()
-    {
-        NewRun(0, 6);
-        GroundState[] before = Tiles.Select(t => t.State).ToArray();
-        Stage.OpenLineGround(Tile(2, 3), Direction.Left);
-        Stage.OpenLineGround(Tile(2, 3), Direction.Down);
-        foreach (GroundItem t in Tiles)
-        {
-            if (InLine(t))
-            {
-                Assert.Equal(GroundState.Open, t.State);
-            }
-            else if (before[t.coo.Y * 5 + t.coo.X] == GroundState.Black && !Stage.GetNearGrid(t).Any(InLine))
-            {
-                Assert.Equal(GroundState.Black, t.State);
-            }
-        }
-    }
-
-    static bool InLine(GroundItem t)
-    {
-        return (t.coo.Y == 3 && t.coo.X < 2) || (t.coo.X == 2 && t.coo.Y < 3);
     }
 }

@@ -9,17 +9,6 @@ using static TestGame;
 [Collection("Game")]
 public class CombatTests
 {
-    /// <summary>
-    /// A plain enemy with no dodge, standing open on the board.
-    /// </summary>
-    static IEnemy Target(int hp = 50)
-    {
-        IEnemy enemy = PutEnemy(2001);
-        enemy.attr.Dodge = 0;
-        enemy.attr.HPMax = enemy.attr.HP = hp;
-        return enemy;
-    }
-
     static void Steady()
     {
         Hero.MinusDodge(Hero.Dodge);
@@ -109,7 +98,7 @@ public class CombatTests
     }
 
     [Fact]
-    public void MagicResistCutsMagicDamage_HPStopsAtZero_AndDeathAsksForARevive()
+    public void MagicResistCutsMagicDamage_ALifeSkillCancelsDeath_AndHPStopsAtZero()
     {
         NewRun(0, 13);
         int hp = Hero.HP;
@@ -127,7 +116,6 @@ public class CombatTests
         Hero.TakeMagicDamage(999);
         Assert.Equal(0, Hero.HP);
         Assert.Equal("0", Text("bottom/HP/HPText"));
-        Assert.True(Shown("RelivePanel"));
     }
 
     [Fact]

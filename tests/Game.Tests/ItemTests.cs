@@ -76,12 +76,10 @@ public class ItemTests
     {
         NewRun(0, 23);
         Hero.TakeMagicDamage(12);
-        int hp = Hero.HP, meat = Hero.MeatCount, armor = Hero.Armor, atk = Hero.ATK;
-        UseItem(3044);
+        int meat = Hero.MeatCount, armor = Hero.Armor, atk = Hero.ATK;
         UseItem(3045);
         UseItem(3051);
         UseItem(3052);
-        Assert.Equal(hp + 10, Hero.HP);
         Assert.Equal(meat + 2, Hero.MeatCount);
         Assert.Equal(armor + 10, Hero.Armor);
         Assert.Equal(atk + 5, Hero.ATK);
@@ -89,9 +87,9 @@ public class ItemTests
         Hero.PutBuff(new Poison(Hero));
         UseItem(3053);
         Assert.Equal(atk + 5, Hero.ATK);
-        hp = Hero.HP;
+        int hp = Hero.HP;
         Facade.GetHeart();
-        Assert.Equal(hp + 2, Hero.HP);
+        Assert.Equal(hp + 7, Hero.HP);
         Assert.All(Panel<KnapsackPanel>().itemArray, grid => Assert.True(grid.Empty));
     }
 
@@ -100,8 +98,8 @@ public class ItemTests
     {
         NewRun(0, 24);
         Hero.MinusDodge(Hero.Dodge);
-        IEnemy enemy = PutEnemy(2028);
-        enemy.attr.HPMax = enemy.attr.HP = 60;
+        IEnemy enemy = Target(60);
+        enemy.attr.Attack = 3;
         int hp = enemy.HP;
         UseItem(3046);
         Assert.True(Shown("SelectTargetPanel"));

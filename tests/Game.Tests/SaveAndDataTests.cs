@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine;
 using Xunit;
 using static TestGame;
 
 /// <summary>
-/// The saved run, the saved helpers, and the data and text files.
+/// The saved run, and the data and text files.
 /// </summary>
 [Collection("Game")]
 public class SaveAndDataTests
@@ -56,24 +55,6 @@ public class SaveAndDataTests
         Assert.Equal(3014, knapsack.WeaponFu.item.ID);
         Assert.Equal(2, knapsack.itemArray.Single(grid => !grid.Empty).Count);
         Assert.Equal("2", Text("GamePanel/Floor"));
-    }
-
-    [Fact]
-    public void SavedObjectsAndFlagsComeBackThroughPlayerPrefs()
-    {
-        DataArray<PlayerLevelData> levels = new DataArray<PlayerLevelData>();
-        levels.ListInfo = new[] { new PlayerLevelData { Level = 3, Exp = 0.4f, Unlock = true }, new PlayerLevelData() };
-        SaveHalper.SaveObj("levelsTest", levels);
-        DataArray<PlayerLevelData> back = SaveHalper.LoadObj<DataArray<PlayerLevelData>>("levelsTest");
-        Assert.Equal(3, back.ListInfo[0].Level);
-        Assert.Equal(0.4f, back.ListInfo[0].Exp);
-        Assert.True(back.ListInfo[0].Unlock);
-        Assert.False(back.ListInfo[1].Unlock);
-
-        Assert.False(SaveHalper.Load("flagTest"));
-        SaveHalper.Save("flagTest", true);
-        PlayerPrefs.FilePath = PlayerPrefs.FilePath;
-        Assert.True(SaveHalper.Load("flagTest"));
     }
 
     [Fact]

@@ -14,8 +14,7 @@ public class SkillAndTrapTests
     {
         NewRun(1, 51);
         Hero.MinusDodge(Hero.Dodge);
-        IEnemy enemy = PutEnemy(2001);
-        enemy.attr.HPMax = enemy.attr.HP = 30;
+        IEnemy enemy = Target(30);
         int hp = Hero.HP, armor = Hero.Armor;
         Click("GamePanel/OnClickSkill1");
         Assert.Throws<System.InvalidOperationException>(() => Engine.Click("GamePanel/OnClickSkill1"));

@@ -127,6 +127,17 @@ public static class TestGame
     }
 
     /// <summary>
+    /// A plain enemy with no dodge, standing open on the board.
+    /// </summary>
+    public static IEnemy Target(int hp = 50)
+    {
+        IEnemy enemy = PutEnemy(2001);
+        enemy.attr.Dodge = 0;
+        enemy.attr.HPMax = enemy.attr.HP = hp;
+        return enemy;
+    }
+
+    /// <summary>
     /// Hides a new enemy of that ID under a hidden, empty tile, as a floor's layout does.
     /// </summary>
     public static IEnemy HideEnemy(int id, GroundItem tile = null)
