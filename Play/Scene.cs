@@ -106,16 +106,19 @@ public static class Scene
     static T Panel<T>(Transform canvas, bool covers = true) where T : BasePanel
     {
         GameObject go = Node(typeof(T).Name, canvas, false);
-        go.AddComponent<CanvasGroup>();
         if (covers)
         {
-            go.AddComponent<Image>();
+            Cover(go);
+        }
+        else
+        {
+            go.AddComponent<CanvasGroup>();
         }
         return go.AddComponent<T>();
     }
 
     /// <summary>
-    /// Gives a panel inside another its own background.
+    /// Gives a panel, or a panel inside another, its background.
     /// </summary>
     static GameObject Cover(GameObject panel)
     {
