@@ -216,8 +216,8 @@ public class GroundItem : MonoBehaviour
 
     public void CreateEnemy(int ID)
     {
-        stageManager.CreateEnemy(this, ID);
         Emtpy = false;
+        stageManager.CreateEnemy(this, ID);
     }
 
     public GroundItem GetNearGroundItem()

@@ -53,7 +53,9 @@ public class ItemTests
         int hp = enemy.HP;
         enemy.Attack(Hero);
         Assert.Equal(hp - enemy.ATK / 2, enemy.HP);
-        Assert.False(PutEnemy(2003).grid.gameObject.activeSelf);
+        IEnemy slime = PutEnemy(2003);
+        Assert.False(slime.grid.gameObject.activeSelf);
+        Assert.True(slime.grid.groundItem.Emtpy);
         int armor = Hero.Armor;
         Stage.GoNextFloor();
         Assert.Equal(armor + 7, Hero.Armor);
