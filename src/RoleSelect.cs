@@ -230,6 +230,7 @@ public class SelectPlayerPanel : MonoBehaviour
     public void OnClickBackButton()
     {
         CurIndex = OldIndex;
+        ShowPlayer(CurIndex);
         GameFacade.Instance.PlaySound("关闭按键");
         Hide();
     }
