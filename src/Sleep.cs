@@ -28,6 +28,7 @@ public class Sleep:IBuff
         IEnemy enemy = character as IEnemy;
         enemy.isDizziness = false;
         enemy.grid.groundItem.LockNearBlock();
+        character.AfterTakeDamage-=AfterTakeDamage;
         base.RemoveBuff();
     }
 
