@@ -414,7 +414,7 @@ public class KnapsackPanel : BasePanel
         if (curGrid.Empty)
         {
             HideItemAttr();
-            buyButton.gameObject.SetActive(false);
+            sellButton.gameObject.SetActive(false);
         }
     }
     public void OnClickBuyButton()
