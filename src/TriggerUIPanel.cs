@@ -231,7 +231,7 @@ public class TriggerUIPanel : BasePanel
     {
         if (GoldController.Instance.UseCoin(10))
         {
-            GameFacade.Instance.player.PlusAttack(1);
+            GameFacade.Instance.player.PlusMaxHP(1);
         }
         ShowEndString(isLeft);
     }
