@@ -56,11 +56,11 @@ public class GunCar : IBaseTrap
                 break;
 
             case Direction.Up:
-                gunAnim.transform.Rotate(Vector3.forward * 180);
+                gunAnim.transform.Rotate(Vector3.forward * 90);
                 break;
 
             case Direction.Left:
-                gunAnim.transform.Rotate(Vector3.forward * 90);
+                gunAnim.transform.Rotate(Vector3.forward * 180);
                 break;
 
             default:
