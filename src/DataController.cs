@@ -66,6 +66,7 @@ public class DataController :MonoBehaviour
 
     public void InitDict()
     {
+        spriteDict.Clear();
         foreach (var item in sprites)
         {
             spriteDict.Add(item.name, item);
@@ -95,7 +96,7 @@ public class DataController :MonoBehaviour
         if (PlayerPrefs.HasKey(SavePassivePath))
         {
             DataArray<int> data = SaveHalper.LoadObj<DataArray<int>>(SavePassivePath);
-            for (int i = 0; i < passiveList.Length; i++)
+            for (int i = 0; i < passiveList.Length && i < data.ListInfo.Length; i++)
             {
                 passiveList[i].Level = data.ListInfo[i];
             }
