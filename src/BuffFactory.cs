@@ -18,6 +18,6 @@ public class BuffFactory
         go = GameObject.Instantiate(buff, parent);
         // The prefab needs a BuffUI component.
         go.GetComponent<BuffUI>().Init(b);
-        return buff;
+        return go;
     }
 }
