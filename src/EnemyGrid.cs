@@ -51,9 +51,8 @@ public class EnemyGrid : IVesselLong
         attackText.text = enemy.attr.Attack.ToString();
         HPText.text = enemy.HP.ToString();
         
-        // Enemies without idle sprite names stop here.
-        if (enemy.idleStringName == null || enemy.idleStringName.Length == 0) return;
-        Sprite[] sprites = new Sprite[enemy.idleStringName.Length];
+        // Enemies without idle sprite names get an empty set, which the anim refuses to play.
+        Sprite[] sprites = new Sprite[enemy.idleStringName == null ? 0 : enemy.idleStringName.Length];
         for (int i = 0; i < sprites.Length; i++)
         {
             sprites[i] = DataController.GetSprite(enemy.idleStringName[i]);
