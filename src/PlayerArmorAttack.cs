@@ -11,7 +11,7 @@ public class PlayerArmorAttack : PlayerSkillItem
         // Eleven effect values cover levels 0 to 10; the ten prices cover upgrades from levels 0
         // to 9.
         EffecfValueArray = new int[]{ 0, 1, 2, 3, 4, 5, 6, 7, 8, 9 ,10 };
-        UpgradeGoldeArray = new int[] { 100, 200, 300, 400, 500, 600, 700, 800, 900, 100 };
+        UpgradeGoldeArray = new int[] { 100, 200, 300, 400, 500, 600, 700, 800, 900, 1000 };
         Active = false;
 
     }

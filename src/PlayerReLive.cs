@@ -10,7 +10,7 @@ public class PlayerReLive : PlayerSkillItem
         Level = 0;
         Des = "ZJJN8";
         EffecfValueArray = new int[]{ 0, 5, 10, 15, 20, 25, 30, 35 ,40 , 45, 50 };
-        UpgradeGoldeArray = new int[] { 100, 200, 300, 400, 500, 600, 700, 800, 900, 100 };
+        UpgradeGoldeArray = new int[] { 100, 200, 300, 400, 500, 600, 700, 800, 900, 1000 };
         Active = false;
         player.BeforeDead += OnDead;
 

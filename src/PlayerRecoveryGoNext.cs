@@ -9,7 +9,7 @@ public class PlayerRecoveryGoNext : PlayerSkillItem
         Level = 0;
         Des = "ZJJN10";
         EffecfValueArray = new int[]{ 0, 3, 6, 9, 12, 15, 18, 21,24, 27, 30 };
-        UpgradeGoldeArray = new int[] { 100, 200, 300, 400, 500, 600, 700, 800, 900, 100 };
+        UpgradeGoldeArray = new int[] { 100, 200, 300, 400, 500, 600, 700, 800, 900, 1000 };
         Active = false;
         // Stays subscribed for the skill's whole life, so this fires on every stage entry.
         player.OnEnterNextStageEvent += OnEnterNextStage;
