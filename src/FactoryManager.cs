@@ -35,9 +35,9 @@ public class FactoryManager : IBaseManager
     {
        return animFactory.Get(type, pos);
     }
-    public void ShowMessage(string msg,Vector3 pos)
+    public void ShowMessage(string msg,Vector3 pos,Color color)
     {
-        messageFactory.Get(msg, pos);
+        messageFactory.Get(msg, pos, color);
     }
 
     public void GetBuffUI(IBuff buff,Transform parent)

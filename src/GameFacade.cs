@@ -225,12 +225,12 @@ public class GameFacade:MonoBehaviour
 
     public void ShowMessage(string msg, Vector3 pos, Color color)
     {
-        factoryManager.ShowMessage(msg, pos);
+        factoryManager.ShowMessage(msg, pos, color);
     }
 
     public void ShowPlayerMessage(string msg, Color color)
     {
-        factoryManager.ShowMessage(msg, uiManager.playerPoint.position);
+        factoryManager.ShowMessage(msg, uiManager.playerPoint.position, color);
     }
 
     public Coroutine PlayCoroutine(System.Collections.IEnumerator ie)

@@ -9,7 +9,7 @@ public class MessageFactory
         Canvas = canvas;
     }
 
-    public void Get(string msg,Vector3 pos)
+    public void Get(string msg,Vector3 pos,Color color)
     {
         if (Canvas == null)
         {
@@ -22,8 +22,8 @@ public class MessageFactory
 
         }
         GameObject msg1 = GameObject.Instantiate(go, Canvas);
-        // Text is always white; the prefab needs a ShowMessageUI component.
-        msg1.GetComponent<ShowMessageUI>().Show(msg, pos, Color.white);        
+        // The prefab needs a ShowMessageUI component.
+        msg1.GetComponent<ShowMessageUI>().Show(msg, pos, color);        
     }
 
 
