@@ -143,5 +143,8 @@ public class ItemTests
         Click(enemy.grid.groundItem);
         Assert.False(enemy.isDizziness);
         Assert.Equal(heroHP - strike, Hero.HP);
+        heroHP = Hero.HP;
+        Click(enemy.grid.groundItem);
+        Assert.Equal(heroHP - enemy.ATK, Hero.HP);
     }
 }

@@ -78,6 +78,9 @@ public class JobTests
         Assert.Equal("2", Text("SelectPlayerPanel/Level"));
         Assert.Equal(20, PlayerPrefs.GetInt("CoinSaveName"));
         Click("OnClickBackButton");
+        Click("ShowSelectPlayerPanel");
+        Assert.Equal(Loc("ZJSM1"), Text("SelectPlayerPanel/Name"));
+        Click("OnClickBackButton");
 
         PlayerPrefs.DeleteKey("ownedRole");
         Panel<SelectPlayerPanel>().Init();
@@ -234,7 +237,9 @@ public class JobTests
         GroundItem gunTile = Tiles.First(t => t.Emtpy && t.State == GroundState.Black && t.coo.Y < 3);
         PutTrap(new GunCar(), gunTile);
         Click(gunTile);
-        Click("ArrowPanel/Up");
+        Engine.Click("ArrowPanel/Up");
+        Assert.Equal(90, Engine.Find("Gun(Clone)").transform.eulerAngles.z);
+        Engine.Wait(0.5f);
         for (int y = gunTile.coo.Y + 1; y < 6; y++)
         {
             Assert.Equal(GroundState.Open, Tile(gunTile.coo.X, y).State);
@@ -284,6 +289,12 @@ public class JobTests
         Click("TriggerUIPanel/Exit");
         Assert.False(Shown("TriggerUIPanel"));
 
+        Gold = 10;
+        int maxHP = Hero.HPMAX;
+        Facade.ShowTriggerUI(DataController.GetTriggerItem(5003));
+        Click("TriggerUIPanel/Left");
+        Assert.Equal(maxHP + 1, Hero.HPMAX);
+
         Facade.ShowTriggerUI(DataController.GetTriggerItem(5010));
         Click("TriggerUIPanel/Right");
         Assert.True(tile.Vessel.GetComponent<EnemyGrid>().enemy.HP > 0);
@@ -311,6 +322,7 @@ public class JobTests
         Click("OnClickSellButton");
         Assert.Equal(100 - offer.BuyPrice + offer.SellPrice, Gold);
         Assert.True(Panel<KnapsackPanel>().itemArray[0].Empty);
+        Assert.False(Shown("OnClickSellButton"));
         Click("KnapsackPanel/OnClickExit");
     }
 

@@ -60,6 +60,7 @@ public class SaveAndDataTests
     [Fact]
     public void EveryIDTheCodeAsksForIsInTheTables()
     {
+        Panel<DataController>().InitDict();
         foreach (var id in new[] { 1001, 1002, 1003 })
         {
             Assert.NotNull(DataController.GetPlayerAttr(id));

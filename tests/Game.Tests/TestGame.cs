@@ -14,9 +14,9 @@ public class GameCollection : ICollectionFixture<GameScene>
 }
 
 /// <summary>
-/// The scene as Play builds it, once per test run (DataController keeps its sprites in a static
-/// dictionary), with PlayerPrefs in a folder of the tests' own and a seeded Random. The profile has
-/// met every enemy and trap but the StrongerGhost, so no description covers the board unasked.
+/// The scene as Play builds it, once per test run, with PlayerPrefs in a folder of the tests' own
+/// and a seeded Random. The profile has met every enemy and trap but the StrongerGhost, so no
+/// description covers the board unasked.
 /// </summary>
 public class GameScene
 {
