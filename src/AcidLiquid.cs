@@ -42,8 +42,8 @@ public class AcidLiquid : IBaseTrap
         // Passive 4's value is a percent dodge chance. Example: value 30 dodges when R in 0..99 is
         // below 30, i.e. 30%. 100 or more always dodges.
         int val = DataController.PassiveList[4].GetEffectValue;
-        int R = Random.Range(0, 100);
-        if (val > R)
+        int roll = Random.Range(0, 100);
+        if (val > roll)
         {
             GameFacade.Instance.ShowMessage(LocalizationManager.Instance.GetValue("Dodge"), grid.transform.position, Color.white);
         }

@@ -41,8 +41,8 @@ public class AlarmBell : IBaseTrap
         base.OnEnter();
         // The same passive 4 dodge roll as AcidLiquid: a value of 30 gives a 30% chance.
         int val = DataController.PassiveList[4].GetEffectValue;
-        int R = UnityEngine.Random.Range(0, 100);
-        if (val > R)
+        int roll = UnityEngine.Random.Range(0, 100);
+        if (val > roll)
         {
             GameFacade.Instance.ShowMessage(LocalizationManager.Instance.GetValue("Dodge"), grid.transform.position, Color.white);
         }

@@ -11,11 +11,11 @@ public class Gold : IVessel
     {
         tween.DOPause();
         // The value is a percent chance to double the pickup; 0 skips the roll.
-        int lv = DataController.PassiveList[7].GetEffectValue;
-        if(lv != 0)
+        int chance = DataController.PassiveList[7].GetEffectValue;
+        if(chance != 0)
         {
             int rate = UnityEngine.Random.Range(0, 100);
-            if(lv > rate)
+            if(chance > rate)
             {
                 // Doubles the stored count: 5 becomes 10 and shows as "+10X2". Reset rolls it
                 // again.

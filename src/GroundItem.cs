@@ -92,7 +92,7 @@ public class GroundItem : MonoBehaviour
         vessel = null;
     }
 
-    void ShowXX()
+    void ShowOverMask()
     {
         overMask.transform.localScale = Vector3.zero;
         overMask.transform.DOScale(1, 0.2f);
@@ -211,7 +211,7 @@ public class GroundItem : MonoBehaviour
         }
         nearEnemyCount++;
         State = GroundState.EnemyNear;
-        ShowXX();
+        ShowOverMask();
     }
 
     public void CreateEnemy(int ID)

@@ -46,8 +46,8 @@ public class Guillotine : IBaseTrap
         // Dodge is a percent chance. Random.Range(0, 100) yields 0 to 99, so a value of 25 dodges
         // on 25 of 100 rolls. A value of 0 never dodges, and 100 or more always does.
         int dodge = DataController.PassiveList[4].GetEffectValue;
-        int count = Random.Range(0, 100);
-        if (dodge > count)
+        int roll = Random.Range(0, 100);
+        if (dodge > roll)
         {
             GameFacade.Instance.ShowMessage(LocalizationManager.Instance.GetValue("Dodge"), grid.transform.position, Color.white);
             return;

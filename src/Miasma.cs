@@ -45,8 +45,8 @@ public class Miasma : IBaseTrap
         base.OnEnter();
         // On a dodge the poison buff is skipped entirely.
         int dodge = DataController.PassiveList[4].GetEffectValue;
-        int count = Random.Range(0, 100);
-        if (dodge > count)
+        int roll = Random.Range(0, 100);
+        if (dodge > roll)
         {
             GameFacade.Instance.ShowMessage(LocalizationManager.Instance.GetValue("Dodge"), grid.transform.position, Color.white);
             return;

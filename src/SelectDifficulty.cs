@@ -11,7 +11,7 @@ public class SelectDifficulty : MonoBehaviour
     /// -1 means nothing picked, 0 is Normal and 1 is Difficulty. Show disables Decide until a side
     /// is chosen.
     /// </summary>
-    private int count = -1;
+    private int choice = -1;
 
    
 
@@ -25,7 +25,7 @@ public class SelectDifficulty : MonoBehaviour
     {
         outlineRight.SetActive(false);
         outlineLeft.SetActive(true);
-        count = 0;
+        choice = 0;
         decideButton.interactable = true;
         GameFacade.Instance.PlaySound("按键");
     }
@@ -34,7 +34,7 @@ public class SelectDifficulty : MonoBehaviour
     {
         outlineRight.SetActive(true);
         outlineLeft.SetActive(false);
-        count = 1;
+        choice = 1;
         decideButton.interactable = true;
         GameFacade.Instance.PlaySound("按键");
     }
@@ -42,17 +42,17 @@ public class SelectDifficulty : MonoBehaviour
     public void OnClickDecide()
     {
         GameFacade.Instance.PlaySound("按键");
-        if (count == 0)
+        if (choice == 0)
         {
             // stageName must be set before EnterStage, which starts the stage with it.
             panel.stageName = StageName.Normal;
         }
-        else if (count == 1)
+        else if (choice == 1)
         {
             panel.stageName = StageName.Difficulty;
         }
         // The pick and both outlines are cleared so the next Show starts with nothing highlighted.
-        count = -1;
+        choice = -1;
         panel.EnterStage();
         gameObject.SetActive(false);
         outlineLeft.SetActive(false);

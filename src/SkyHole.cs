@@ -45,8 +45,8 @@ public class SkyHole : IBaseTrap
         base.OnEnter();
         // Percent dodge roll; on a dodge neither EatMeat nor the sound runs.
         int dodge = DataController.PassiveList[4].GetEffectValue;
-        int count = Random.Range(0, 100);
-        if (dodge > count)
+        int roll = Random.Range(0, 100);
+        if (dodge > roll)
         {
             GameFacade.Instance.ShowMessage(LocalizationManager.Instance.GetValue("Dodge"), grid.transform.position, Color.white);
             return;

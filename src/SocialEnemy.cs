@@ -10,7 +10,7 @@ public class SocialEnemy : ISkill
         IEnemy enemy = own as IEnemy;
         enemy.AfterEnterStage += AfterEnter;
         // Entering and dying both call SameEnterOrDead with this enemy.
-        enemy.AfterDead += BeforeDead;
+        enemy.AfterDead += AfterDead;
 
     }
 
@@ -18,7 +18,7 @@ public class SocialEnemy : ISkill
     {
         GameFacade.Instance.GetEnemyController().SameEnterOrDead(own);
     }
-    public void BeforeDead(ICharacter own)
+    public void AfterDead(ICharacter own)
     {
         GameFacade.Instance.GetEnemyController().SameEnterOrDead(own as IEnemy);
     }

@@ -12,7 +12,7 @@ public class UpGradePanel : BasePanel
     /// <summary>
     /// -1 means nothing picked. Decide stays disabled until a side sets 0 or 1.
     /// </summary>
-    private int count=-1;
+    private int choice=-1;
 
     public override void Show()
     {
@@ -25,7 +25,7 @@ public class UpGradePanel : BasePanel
     {
         outlineRight.SetActive(false);
         outlineLeft.SetActive(true);
-        count = 0;
+        choice = 0;
         decideButton.interactable =true;
     }
 
@@ -33,23 +33,23 @@ public class UpGradePanel : BasePanel
     {
         outlineRight.SetActive(true);
         outlineLeft.SetActive(false);
-        count = 1;
+        choice = 1;
         decideButton.interactable = true;
     }
 
     public void OnClickDecide()
     {
-        if(count==0)
+        if(choice==0)
         {
             GameFacade.Instance.player.PlusAttack(1);
         }
-        else if(count==1)
+        else if(choice==1)
         {
             GameFacade.Instance.player.PlusMaxHP(10);
         }
         uiManager.PopPanel();
         // Reset so the next Show starts with no pick.
-        count = -1;
+        choice = -1;
 
     }
 }
