@@ -43,8 +43,7 @@ public class EnemyAttr : Attr{
     /// </summary>
     public EnemyAttr Clone()
     {
-        EnemyAttr Clone = new EnemyAttr(Name,ID, Attack, HPMax, Dodge, Remote, Des, Icon);
-        return Clone;
+        return new EnemyAttr(Name,ID, Attack, HPMax, Dodge, Remote, Des, Icon);
     }
 }
 
@@ -84,8 +83,7 @@ public class PlayerAttr : Attr
     /// </summary>
     public PlayerAttr Clone()
     {
-        PlayerAttr PlayerAttr = new PlayerAttr(Name, ID, Attack, HPMax, Armor, Dodge, Crit, Des, Icon);
-        return PlayerAttr;
+        return new PlayerAttr(Name, ID, Attack, HPMax, Armor, Dodge, Crit, Des, Icon);
     }
 
     /// <summary>

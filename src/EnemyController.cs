@@ -200,7 +200,7 @@ public class EnemyController
         EnemyGrid grid = GetEnemyGrid();
         if (grid != null)
         {
-            IEnemy enemy = GetEnemy(attr, grid);
+            GetEnemy(attr, grid);
             grid.gameObject.SetActive(true);
             return grid;
         }
@@ -225,7 +225,7 @@ public class EnemyController
         EnemyGrid grid = GetEnemyGrid();
         if (grid != null)
         {
-            IEnemy enemy = GetEnemy(attr, grid);
+            GetEnemy(attr, grid);
             grid.gameObject.SetActive(true);
             return grid;
         }

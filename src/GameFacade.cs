@@ -235,8 +235,7 @@ public class GameFacade:MonoBehaviour
 
     public Coroutine PlayCoroutine(System.Collections.IEnumerator ie)
     {
-        Coroutine c = StartCoroutine(ie);
-       return c;
+        return StartCoroutine(ie);
     }
 
     public void FinishCoroutine(Coroutine c)

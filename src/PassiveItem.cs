@@ -30,8 +30,7 @@ public class PassiveItem
         get
         {
             // Des is a localization key whose text takes the current level's effect value as {0}.
-            string des = string.Format(LocalizationManager.Instance.GetValue(Des),EffectValue[Level]);
-            return des;
+            return string.Format(LocalizationManager.Instance.GetValue(Des),EffectValue[Level]);
 
 
         }

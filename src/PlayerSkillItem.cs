@@ -34,8 +34,7 @@ public class PlayerSkillItem
             }
             else
             {
-                string des = string.Format(LocalizationManager.Instance.GetValue(Des), EffecfValueArray[Level]);
-                return des;
+                return string.Format(LocalizationManager.Instance.GetValue(Des), EffecfValueArray[Level]);
 
 
             }

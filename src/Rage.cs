@@ -19,7 +19,7 @@ public class Rage : ISkill
         }
 
         // Floats avoid integer division; below 20% HP, e.g. 19 of 100, attack doubles.
-        if ((((float)own.HP) / ((float)own.HPMAX)) < 0.2f)
+        if ((float)own.HP / own.HPMAX < 0.2f)
         {
             GameFacade.Instance.GetAnim(AnimType.Rage, own.Pos);
             own.PlusAttack(own.ATK);
