@@ -79,7 +79,6 @@ public class StartPanel : BasePanel
     public void OnClickExit()
     {
         bg.SetActive(false);
-        bg.SetActive(false);
         GameFacade.Instance.PlaySound("按键");
     }
 }
